@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+
+namespace Snow_Music_Player
+{
+    /// <summary>
+    /// Adds no members to Image; nothing in this class blurs anything.
+    /// </summary>
+    public class BlurredImage : Image
+    {
+        public BlurredImage()
+        {
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using Xamarin.Forms.Internals;
+
+namespace Snow_Music_Player
+{
+    /// <summary>
+    /// Preserve keeps the linker from stripping properties reached only through reflection.
+    /// </summary>
+    [Preserve(AllMembers = true)]
+    public class DownloadCategory
+    {
+        public string Link11 { get; set; }
+        public string Title11 { get; set; }
+        public string createD { get; set; }
+    }
+}

@@ -1,0 +1,88 @@
+using Plugin.MediaManager;
+using Plugin.Permissions;
+using Plugin.Permissions.Abstractions;
+using Snow_Music_Player.Services;
+using System;
+using System.Collections.ObjectModel;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Snow_Music_Player
+{
+	[XamlCompilation (XamlCompilationOptions.Compile)]
+
+	public partial class downloads : ContentPage
+	{
+        /// <summary>
+        /// Checks or requests storage permission, then lists the songs and keeps them on MainPage
+        /// so OnAppearing can show them again.
+        /// </summary>
+        private async void refresh_clicked(object sender, EventArgs e)
+        {
+            var status = await CrossPermissions.Current.CheckPermissionStatusAsync(Permission.Storage);
+            if (status != PermissionStatus.Granted)
+            {
+                if (await CrossPermissions.Current.ShouldShowRequestPermissionRationaleAsync(Permission.Storage))
+                {
+                    await DisplayAlert("Need Permission", "This app need storage permission", "OK");
+                }
+
+
+                var results = await CrossPermissions.Current.RequestPermissionsAsync(Permission.Storage);
+                // Take the user's answer so the checks below see it.
+                status = results[Permission.Storage];
+
+            }
+            // Starts empty, so a refusal also clears the shown list.
+            ObservableCollection<downloadedsongs> librarymusics = new ObservableCollection<downloadedsongs>();
+
+            if (status == PermissionStatus.Granted)
+            {
+                librarymusics = DependencyService.Get<Idownloads>().getdownloads();
+
+
+            }
+            else if (status != PermissionStatus.Unknown)
+            {
+                await DisplayAlert("Permission Denied", "Can not continue, try again.", "OK");
+
+            }
+            MainPage.librarymusics = librarymusics;
+            gridView2.ItemsSource = librarymusics;
+        }
+        public downloads()
+		{
+			InitializeComponent ();
+
+		}
+        protected override void OnAppearing()
+        {
+            backImage.Source = (FileImageSource)"TabIcons/back33.png";
+            // MainPage.librarymusics must not be null here; when it is empty, the current list is
+            // kept.
+            if (MainPage.librarymusics.Count!=0)
+            {
+                gridView2.ItemsSource = MainPage.librarymusics;
+            }
+            base.OnAppearing();
+        }
+        void Handle_ItemSelected(object sender, SelectedItemChangedEventArgs e)
+        {
+            // Clearing the selection raises this event again with null.
+            if (e.SelectedItem == null)
+                return;
+            CrossMediaManager.Current.Stop();
+            byte[] image = null;
+            playlist.isFromPlaylist = false;
+            downloadedsongs selectedVideo = e.SelectedItem as downloadedsongs;
+            // Downloaded songs have no artwork here, so the player gets a null image.
+            Navigation.PushModalAsync(new playerPage1(selectedVideo.path1, selectedVideo.Title, image, null));
+
+        }
+
+        public void OnTapGestureRecognizerTapped111(object sender, EventArgs args)
+        {
+
+        }
+    }
+}
