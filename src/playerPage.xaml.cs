@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 using Snow_Music_Player.Services;
 using Plugin.MediaManager.Abstractions.Enums;
 using Plugin.MediaManager.Abstractions.Implementations;
-using Plugin.MediaManager.Abstractions.Metadata;
 using Plugin.MediaManager.Abstractions;
 using Plugin.MediaManager;
 using Plugin.MediaManager.Abstractions.EventArguments;

@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Plugin.MediaManager;
+using Plugin.Permissions;
+using Snow_Music_Player;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    // Starts the real App on the stand-in phone, with a fresh media player, permission dialog and
+    // music folder, and reads the alerts it prints.
+    static class Phone
+    {
+        static readonly StringWriter screen = new StringWriter();
+
+        public static App Start()
+        {
+            Forms.Init();
+            CrossMediaManager.Current = new MediaManager();
+            CrossPermissions.Current = new Permissions();
+            Environment.SetEnvironmentVariable("HOME", Directory.CreateTempSubdirectory().FullName);
+            screen.GetStringBuilder().Clear();
+            Console.SetOut(TextWriter.Synchronized(screen));
+            var app = new App();
+            new FormsAppCompatActivity().LoadApplication(app);
+            return app;
+        }
+
+        public static Page Open(App app, string entry)
+        {
+            var root = (MasterDetailPage)app.MainPage;
+            var menu = ((Grid)((ContentPage)root.Master).Content).Children.OfType<StackLayout>().Single();
+            root.IsPresented = true;
+            ((IButtonController)menu.Children.OfType<Xamarin.Forms.Button>().Single(b => b.Text == entry)).SendClicked();
+            return ((NavigationPage)root.Detail).CurrentPage;
+        }
+
+        public static string Music => Environment.GetFolderPath(Environment.SpecialFolder.MyMusic);
+
+        public static bool Alerted(string text) => screen.ToString().Contains(text);
+
+        public static void Until(Func<bool> condition)
+        {
+            for (int i = 0; i < 200 && !condition(); i++)
+            {
+                Thread.Sleep(50);
+            }
+            Assert.True(condition());
+        }
+    }
+}
