@@ -81,7 +81,7 @@ namespace Snow_Music_Player
                     Metadata = new MediaFileMetadata
                     {
                         Title = title,
-                        DisplayIconUri = url
+                        DisplayIconUri = imageUrl
                     }
                 };
 
@@ -107,10 +107,10 @@ namespace Snow_Music_Player
                         {
                             ProgressBar.Value = e.Position.TotalSeconds;
                         }
-                        // For example, 125.7 seconds gives minute 2 and second 5, shown as "2:5".
+                        // For example, 125.7 seconds gives minute 2 and second 5, shown as "2:05".
                         int second = Convert.ToInt32(Math.Floor(e.Duration.TotalSeconds % 60));
                         int minute = Convert.ToInt32(Math.Floor(e.Duration.TotalSeconds / 60));
-                        Duration.Text = minute.ToString() + ":" + second.ToString();
+                        Duration.Text = minute.ToString() + ":" + second.ToString("00");
                     }
                     catch (Exception)
                     {

@@ -189,11 +189,11 @@ namespace Snow_Music_Player
                                 ProgressBar.Value = e.Position.TotalSeconds;
                             }
 
-                            // The seconds are not zero-padded. For example, 185 s gives m = 3 and
-                            // s = 5, which shows as "3:5".
+                            // The seconds are padded to two digits. For example, 185 s gives m = 3
+                            // and s = 5, which shows as "3:05".
                             int s = (int)(e.Duration.TotalSeconds % 60.0);
                             int m = (int)(e.Duration.TotalSeconds / 60.0);
-                            Duration.Text = m.ToString() + ":" + s.ToString();
+                            Duration.Text = m.ToString() + ":" + s.ToString("00");
                         }
                         catch(Exception ex)
                         {

@@ -128,6 +128,12 @@ namespace Snow_Music_Player
             }
         }
         /// <summary>
+        /// The addresses of the two web APIs: settings from the environment, each defaulting to
+        /// the public API.
+        /// </summary>
+        static string TracksApi => Environment.GetEnvironmentVariable("TRACKS_API") ?? "http://api.soundcloud.com";
+        static string VideoApi => Environment.GetEnvironmentVariable("VIDEO_API") ?? "https://www.googleapis.com";
+        /// <summary>
         /// Returns an empty collection on any failure. count is passed as maxResults.
         /// </summary>
         public async static Task<ObservableCollection<MyVideo>> SearchYoutube(string query, int count)
@@ -135,7 +141,7 @@ namespace Snow_Music_Player
             ObservableCollection<MyVideo> videoCollection = new ObservableCollection<MyVideo>();
             try
             {
-                var url = "https://www.googleapis.com/youtube/v3/search?part=snippet&maxResults={0}&q={1}&key=YOUR_YOUTUBE_API_KEY&pageToken=";
+                var url = VideoApi + "/youtube/v3/search?part=snippet&maxResults={0}&q={1}&key=YOUR_YOUTUBE_API_KEY&pageToken=";
                 url = string.Format(url, count, query);
                 using (HttpClient client = new HttpClient())
                 {
@@ -204,7 +210,7 @@ namespace Snow_Music_Player
             try
             {
                 // At most 20 tracks come back per search.
-                var url = "http://api.soundcloud.com/tracks.json?q={0}&client_id=YOUR_SOUNDCLOUD_CLIENT_ID&limit=20";
+                var url = TracksApi + "/tracks.json?q={0}&client_id=YOUR_SOUNDCLOUD_CLIENT_ID&limit=20";
                 url = string.Format(url, textSearch.Text);
                 // Returns null on any request failure, so deserializing then throws and control
                 // goes to the catch below.

@@ -14,10 +14,11 @@ using Xunit;
 namespace Tests
 {
     // Starts the real App on the stand-in phone, with a fresh media player, permission dialog and
-    // music folder, and reads the alerts it prints.
+    // music folder and the APIs pointed at the stand-in server, and reads the alerts it prints.
     static class Phone
     {
         static readonly StringWriter screen = new StringWriter();
+        public static readonly MusicApi Api = MusicApi.Start(FreePort());
 
         public static App Start()
         {
@@ -25,6 +26,8 @@ namespace Tests
             CrossMediaManager.Current = new MediaManager();
             CrossPermissions.Current = new Permissions();
             Environment.SetEnvironmentVariable("HOME", Directory.CreateTempSubdirectory().FullName);
+            Environment.SetEnvironmentVariable("TRACKS_API", Api.Address);
+            Environment.SetEnvironmentVariable("VIDEO_API", Api.Address);
             screen.GetStringBuilder().Clear();
             Console.SetOut(TextWriter.Synchronized(screen));
             var app = new App();
@@ -41,9 +44,16 @@ namespace Tests
             return ((NavigationPage)root.Detail).CurrentPage;
         }
 
+        public static T Find<T>(Page page, string name) => page.FindByName<T>(name);
+
+        public static void Tap(View view) => ((TapGestureRecognizer)view.GestureRecognizers[0]).SendTapped(view);
+
+        public static Page Modal(App app) => app.MainPage.Navigation.ModalStack.LastOrDefault();
+
         public static string Music => Environment.GetFolderPath(Environment.SpecialFolder.MyMusic);
 
         public static bool Alerted(string text) => screen.ToString().Contains(text);
+        public static string Screen => screen.ToString();
 
         public static void Until(Func<bool> condition)
         {
@@ -52,6 +62,15 @@ namespace Tests
                 Thread.Sleep(50);
             }
             Assert.True(condition());
+        }
+
+        static int FreePort()
+        {
+            var socket = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            socket.Start();
+            int port = ((System.Net.IPEndPoint)socket.LocalEndpoint).Port;
+            socket.Stop();
+            return port;
         }
     }
 }

@@ -42,10 +42,23 @@ namespace Xamarin.Forms
             public string GetHash(string input) => throw new NotSupportedException();
             public string GetMD5Hash(string input) => throw new NotSupportedException();
             public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => throw new NotSupportedException();
-            public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+            public IIsolatedStorageFile GetUserStoreForApplication() => new AppStore();
             public void OpenUriAction(Uri uri) => throw new NotSupportedException();
             public void QuitApplication() => throw new NotSupportedException();
             public void StartTimer(TimeSpan interval, Func<bool> callback) => throw new NotSupportedException();
+        }
+
+        // The app's own storage, where Forms keeps its image cache: a folder in the temp folder.
+        class AppStore : IIsolatedStorageFile
+        {
+            static readonly string root = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "app-store")).FullName;
+            public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Path.Combine(root, path)));
+            public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Path.Combine(root, path)));
+            public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Path.Combine(root, path)));
+            public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult((DateTimeOffset)File.GetLastWriteTime(Path.Combine(root, path)));
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) =>
+                Task.FromResult<Stream>(new FileStream(Path.Combine(root, path), mode, access, share));
         }
 
         class PhoneInfo : DeviceInfo
