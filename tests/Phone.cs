@@ -48,9 +48,11 @@ namespace Tests
 
         public static void Tap(View view) => ((TapGestureRecognizer)view.GestureRecognizers[0]).SendTapped(view);
 
+        public static void Refresh(Page page) => ((IMenuItemController)page.ToolbarItems[0]).Activate();
+
         public static Page Modal(App app) => app.MainPage.Navigation.ModalStack.LastOrDefault();
 
-        public static string Music => Environment.GetFolderPath(Environment.SpecialFolder.MyMusic);
+        public static string Music => Environment.GetFolderPath(Environment.SpecialFolder.MyMusic, Environment.SpecialFolderOption.DoNotVerify);
 
         public static bool Alerted(string text) => screen.ToString().Contains(text);
         public static string Screen => screen.ToString();

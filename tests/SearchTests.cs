@@ -21,7 +21,7 @@ namespace Tests
             return Phone.Find<ListView>(page, "gridView2");
         }
 
-        static playerPage PlayFirstResult(App app, out MyPlayer track)
+        internal static playerPage PlayFirstResult(App app, out MyPlayer track)
         {
             var page = ((NavigationPage)((MasterDetailPage)app.MainPage).Detail).CurrentPage;
             var list = Search(page, "snow");
