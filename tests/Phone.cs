@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -14,7 +15,7 @@ using Xunit;
 namespace Tests
 {
     // Starts the real App on the stand-in phone, with a fresh media player, permission dialog and
-    // music folder and the APIs pointed at the stand-in server, and reads the alerts it prints.
+    // music folder, the app's lists as at a fresh start, and the APIs pointed at the stand-in server, and reads the alerts it prints.
     static class Phone
     {
         static readonly StringWriter screen = new StringWriter();
@@ -30,6 +31,10 @@ namespace Tests
             Environment.SetEnvironmentVariable("VIDEO_API", Api.Address);
             screen.GetStringBuilder().Clear();
             Console.SetOut(TextWriter.Synchronized(screen));
+            MainPage.librarymusics = new ObservableCollection<downloadedsongs>();
+            MainPage.librarymusics1 = new ObservableCollection<LibrarySongs>();
+            MainPage.playList = new ObservableCollection<playListsongs>();
+            library.playList = new ObservableCollection<playListsongs>();
             var app = new App();
             new FormsAppCompatActivity().LoadApplication(app);
             return app;
@@ -49,6 +54,9 @@ namespace Tests
         public static void Tap(View view) => ((TapGestureRecognizer)view.GestureRecognizers[0]).SendTapped(view);
 
         public static void Refresh(Page page) => ((IMenuItemController)page.ToolbarItems[0]).Activate();
+
+        // The view of a list's row, made from its template as the renderer would.
+        public static Grid Row(ListView list, int index) => (Grid)((ViewCell)((ITemplatedItemsView<Cell>)list).TemplatedItems[index]).View;
 
         public static Page Modal(App app) => app.MainPage.Navigation.ModalStack.LastOrDefault();
 

@@ -1,0 +1,67 @@
+using System;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using Xamarin.Forms;
+
+[assembly: Dependency(typeof(Snow_Music_Player.Services.MusicService))]
+namespace Snow_Music_Player.Services
+{
+    /// <summary>
+    /// Lists the .mp3 songs under the user's music folder, subfolders included. An album is the
+    /// folder a song is in, numbered in the order of the folders; its cover is a .jpg or .png there.
+    /// </summary>
+    public class MusicService : IMusicService
+    {
+        static string[] Albums()
+        {
+            var music = Environment.GetFolderPath(Environment.SpecialFolder.MyMusic, Environment.SpecialFolderOption.DoNotVerify);
+            if (!Directory.Exists(music))
+            {
+                return new string[0];
+            }
+            return Directory.GetDirectories(music, "*", SearchOption.AllDirectories).Prepend(music).OrderBy(f => f, StringComparer.Ordinal).ToArray();
+        }
+
+        public ObservableCollection<LibrarySongs> getmusics()
+        {
+            var songs = new ObservableCollection<LibrarySongs>();
+            var albums = Albums();
+            for (int album = 0; album < albums.Length; album++)
+            {
+                var thumbnail = GetImageBytes(album);
+                var artPath = arturi(album);
+                foreach (var path in Directory.GetFiles(albums[album], "*.mp3").OrderBy(p => p, StringComparer.Ordinal))
+                {
+                    songs.Add(new LibrarySongs
+                    {
+                        Id = (songs.Count + 1).ToString(),
+                        AlbumId = album.ToString(),
+                        Title = Path.GetFileNameWithoutExtension(path),
+                        path = path,
+                        thumbnail = thumbnail,
+                        artPath = artPath
+                    });
+                }
+            }
+            return songs;
+        }
+
+        public byte[] GetImageBytes(long path)
+        {
+            var cover = arturi(path);
+            return cover == null ? null : File.ReadAllBytes(cover);
+        }
+
+        public string arturi(long path)
+        {
+            var albums = Albums();
+            if (path < 0 || path >= albums.Length)
+            {
+                return null;
+            }
+            return Directory.GetFiles(albums[path]).OrderBy(f => f, StringComparer.Ordinal)
+                .FirstOrDefault(f => f.EndsWith(".jpg", StringComparison.OrdinalIgnoreCase) || f.EndsWith(".png", StringComparison.OrdinalIgnoreCase));
+        }
+    }
+}
