@@ -27,7 +27,7 @@ namespace Snow_Music_Player
             {
                 btn1.Image = "TabIcons/pause22.png";
                 
-                switch (rand.Next(1,5))
+                switch (rand.Next(1,6))
                 {
                     case 1: artWork.Source = "TabIcons/a1.jpg";
                         break;
@@ -44,11 +44,10 @@ namespace Snow_Music_Player
                 }
                 if (playlist.isFromPlaylist)
                 {
-                    // Only the last character of title is read as the playlist index, so only
-                    // indexes 0 to 9 can be reached. A non-digit throws, and the outer catch then
-                    // shows the "Try again" alert.
-                    string path = title.Substring((title.Length - 1), 1);
-                    int j = Convert.ToInt32(path);
+                    // The playlist appends the row index to the title, so the entry whose title
+                    // and index make up title is the one chosen. When none does, First throws,
+                    // and the outer catch then shows the "Try again" alert.
+                    int j = Enumerable.Range(0, library.playList.Count).First(i => library.playList[i].Title111 + i == title);
 
                     btn2.IsVisible = true;
                     btn3.IsVisible = true;

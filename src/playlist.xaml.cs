@@ -15,17 +15,19 @@ namespace Snow_Music_Player
         {
             var item = sender as Image;
 
-            // The index is found in the displayed collection but removed from library.playList, so
-            // both must hold the songs in the same order.
+            // The index is found in the displayed collection and the song removed from both
+            // playlists, which hold the songs in the same order.
             var index = (gridView2.ItemsSource as ObservableCollection<playListsongs>).IndexOf(item.BindingContext as playListsongs);
             library.playList.RemoveAt(index);
+            MainPage.playList.RemoveAt(index);
             gridView2.ItemsSource = library.playList;
 
         }
 
         private void refresh_clicked(object sender, EventArgs e)
         {
-            MainPage.playList = library.playList;
+            // A copy, so that the library's later additions go to each list once.
+            MainPage.playList = new ObservableCollection<playListsongs>(library.playList);
 
             gridView2.ItemsSource = MainPage.playList;
 

@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Plugin.MediaManager;
+using Plugin.MediaManager.Abstractions.Enums;
+using Snow_Music_Player;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Tests
+{
+    public class PlaylistTests
+    {
+        // Adds the library's songs Alpha, Beta, Gamma, Alpha, ... to the playlist and opens it.
+        static Page Playlist(App app, int count)
+        {
+            var library = LibraryTests.LibraryWithSongs(app);
+            for (int i = 0; i < count; i++)
+            {
+                Phone.Tap(Phone.Row(Phone.Find<ListView>(library, "gridView2"), i % 3).Children.OfType<Image>().Last());
+            }
+            return Phone.Open(app, "Playlist");
+        }
+
+        static IList<playListsongs> Songs(Page page) => (IList<playListsongs>)Phone.Find<ListView>(page, "gridView2").ItemsSource;
+
+        static playerPage1 Choose(App app, Page playlist, int index)
+        {
+            Phone.Find<ListView>(playlist, "gridView2").SelectedItem = Songs(playlist)[index];
+            return (playerPage1)Phone.Modal(app);
+        }
+
+        static string Playing => System.IO.Path.GetFileNameWithoutExtension(CrossMediaManager.Current.File.Url);
+
+        [Fact]
+        public void PlaylistShowsRefreshesAndDeletesForGood()
+        {
+            var app = Phone.Start();
+            var page = Playlist(app, 3);
+            Assert.Equal(new[] { "Alpha", "Beta", "Gamma" }, Songs(page).Select(s => s.Title111));
+            Assert.IsType<StreamImageSource>(Phone.Row(Phone.Find<ListView>(page, "gridView2"), 0).Children.OfType<Image>().First().Source);
+
+            Phone.Refresh(page);
+            Assert.Equal(3, Songs(page).Count);
+            var library = Phone.Open(app, "Library Songs");
+            Phone.Tap(Phone.Row(Phone.Find<ListView>(library, "gridView2"), 0).Children.OfType<Image>().Last());
+            page = Phone.Open(app, "Playlist");
+            Assert.Equal(new[] { "Alpha", "Beta", "Gamma", "Alpha" }, Songs(page).Select(s => s.Title111));
+
+            Phone.Tap(Phone.Row(Phone.Find<ListView>(page, "gridView2"), 1).Children.OfType<Image>().Last());
+            Assert.Equal(new[] { "Alpha", "Gamma", "Alpha" }, Songs(page).Select(s => s.Title111));
+            Assert.Equal(new[] { "Alpha", "Gamma", "Alpha" }, Songs(Phone.Open(app, "Playlist")).Select(s => s.Title111));
+        }
+
+        [Fact]
+        public void ChoosingTheEleventhSongPlaysItInPlaylistMode()
+        {
+            var app = Phone.Start();
+            var player = Choose(app, Playlist(app, 12), 10);
+            Assert.Equal("Beta", Playing);
+            Assert.True(Phone.Find<Snow_Music_Player.Button>(player, "btn2").IsVisible);
+            Assert.True(Phone.Find<Snow_Music_Player.Button>(player, "btn3").IsVisible);
+        }
+
+        [Fact]
+        public void NextPreviousAndTrackEndMoveThroughThePlaylist()
+        {
+            var app = Phone.Start();
+            var player = Choose(app, Playlist(app, 3), 2);
+            var previous = (IButtonController)Phone.Find<Snow_Music_Player.Button>(player, "btn2");
+            var next = (IButtonController)Phone.Find<Snow_Music_Player.Button>(player, "btn3");
+            Assert.Equal("Gamma", Playing);
+
+            next.SendClicked();
+            Assert.Equal("Alpha", Playing);
+            previous.SendClicked();
+            Assert.Equal("Alpha", Playing);
+            next.SendClicked();
+            Assert.Equal("Beta", Playing);
+            CrossMediaManager.Current.ReportFinished();
+            Assert.Equal("Gamma", Playing);
+            CrossMediaManager.Current.ReportFinished();
+            Assert.Equal("Alpha", Playing);
+        }
+
+        [Fact]
+        public void LocalPlayerControlsPauseFollowProgressAndSeek()
+        {
+            var app = Phone.Start();
+            var library = LibraryTests.LibraryWithSongs(app);
+            Phone.Find<ListView>(library, "gridView2").SelectedItem = MainPage.librarymusics1[0];
+            var player = (playerPage1)Phone.Modal(app);
+            var media = CrossMediaManager.Current;
+            var play = Phone.Find<Snow_Music_Player.Button>(player, "btn1");
+
+            ((IButtonController)play).SendClicked();
+            Assert.Equal("TabIcons/play22.png", ((FileImageSource)play.Image).File);
+            Assert.Equal(MediaPlayerStatus.Paused, media.Status);
+            ((IButtonController)play).SendClicked();
+            Assert.Equal("TabIcons/pause22.png", ((FileImageSource)play.Image).File);
+            Assert.Equal(MediaPlayerStatus.Playing, media.Status);
+
+            var slider = Phone.Find<Slider1>(player, "ProgressBar");
+            media.ReportProgress(TimeSpan.FromSeconds(60), TimeSpan.FromSeconds(185));
+            Assert.Equal(60, slider.Value);
+            Assert.Equal("3:05", Phone.Find<Label>(player, "Duration").Text);
+            slider.TouchDownEvent(slider, EventArgs.Empty);
+            slider.Value = 120;
+            slider.TouchUpEvent(slider, EventArgs.Empty);
+            Assert.Equal(TimeSpan.FromSeconds(120), media.Position);
+        }
+    }
+}
