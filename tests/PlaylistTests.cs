@@ -1,8 +1,6 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using Plugin.MediaManager;
-using Plugin.MediaManager.Abstractions.Enums;
 using Snow_Music_Player;
 using Xamarin.Forms;
 using Xunit;
@@ -89,25 +87,7 @@ namespace Tests
             var app = Phone.Start();
             var library = LibraryTests.LibraryWithSongs(app);
             Phone.Find<ListView>(library, "gridView2").SelectedItem = MainPage.librarymusics1[0];
-            var player = (playerPage1)Phone.Modal(app);
-            var media = CrossMediaManager.Current;
-            var play = Phone.Find<Snow_Music_Player.Button>(player, "btn1");
-
-            ((IButtonController)play).SendClicked();
-            Assert.Equal("TabIcons/play22.png", ((FileImageSource)play.Image).File);
-            Assert.Equal(MediaPlayerStatus.Paused, media.Status);
-            ((IButtonController)play).SendClicked();
-            Assert.Equal("TabIcons/pause22.png", ((FileImageSource)play.Image).File);
-            Assert.Equal(MediaPlayerStatus.Playing, media.Status);
-
-            var slider = Phone.Find<Slider1>(player, "ProgressBar");
-            media.ReportProgress(TimeSpan.FromSeconds(60), TimeSpan.FromSeconds(185));
-            Assert.Equal(60, slider.Value);
-            Assert.Equal("3:05", Phone.Find<Label>(player, "Duration").Text);
-            slider.TouchDownEvent(slider, EventArgs.Empty);
-            slider.Value = 120;
-            slider.TouchUpEvent(slider, EventArgs.Empty);
-            Assert.Equal(TimeSpan.FromSeconds(120), media.Position);
+            SearchTests.PlayerControls((playerPage1)Phone.Modal(app));
         }
     }
 }

@@ -70,7 +70,12 @@ namespace Tests
         public void PlayerControlsPauseFollowProgressAndSeek()
         {
             var app = Phone.Start();
-            var player = PlayFirstResult(app, out _);
+            PlayerControls(PlayFirstResult(app, out _));
+        }
+
+        // Play/pause, progress reports and a slider drag, on either player page.
+        internal static void PlayerControls(Page player)
+        {
             var media = CrossMediaManager.Current;
             var play = Phone.Find<Snow_Music_Player.Button>(player, "btn1");
 
