@@ -29,8 +29,8 @@ namespace Snow_Music_Player.Services
             var albums = Albums();
             for (int album = 0; album < albums.Length; album++)
             {
-                var thumbnail = GetImageBytes(album);
-                var artPath = arturi(album);
+                var artPath = Cover(albums[album]);
+                var thumbnail = Read(artPath);
                 foreach (var path in Directory.GetFiles(albums[album], "*.mp3").OrderBy(p => p, StringComparer.Ordinal))
                 {
                     songs.Add(new LibrarySongs
@@ -49,19 +49,24 @@ namespace Snow_Music_Player.Services
 
         public byte[] GetImageBytes(long path)
         {
-            var cover = arturi(path);
-            return cover == null ? null : File.ReadAllBytes(cover);
+            return Read(arturi(path));
         }
 
         public string arturi(long path)
         {
             var albums = Albums();
-            if (path < 0 || path >= albums.Length)
-            {
-                return null;
-            }
-            return Directory.GetFiles(albums[path]).OrderBy(f => f, StringComparer.Ordinal)
+            return path >= 0 && path < albums.Length ? Cover(albums[path]) : null;
+        }
+
+        static string Cover(string folder)
+        {
+            return Directory.GetFiles(folder).OrderBy(f => f, StringComparer.Ordinal)
                 .FirstOrDefault(f => f.EndsWith(".jpg", StringComparison.OrdinalIgnoreCase) || f.EndsWith(".png", StringComparison.OrdinalIgnoreCase));
+        }
+
+        static byte[] Read(string cover)
+        {
+            return cover == null ? null : File.ReadAllBytes(cover);
         }
     }
 }

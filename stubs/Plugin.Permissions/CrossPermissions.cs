@@ -9,7 +9,7 @@ namespace Plugin.Permissions.Abstractions
 {
     public enum Permission { Storage }
 
-    public enum PermissionStatus { Denied, Disabled, Granted, Restricted, Unknown }
+    public enum PermissionStatus { Denied, Granted, Unknown }
 }
 
 namespace Plugin.Permissions
