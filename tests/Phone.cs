@@ -15,7 +15,8 @@ using Xunit;
 namespace Tests
 {
     // Starts the real App on the stand-in phone, with a fresh media player, permission dialog and
-    // music folder, the app's lists as at a fresh start, and the APIs pointed at the stand-in server, and reads the alerts it prints.
+    // music folder, the app's lists as at a fresh start and the APIs pointed at the stand-in
+    // server, and reads the alerts it prints.
     static class Phone
     {
         static readonly StringWriter screen = new StringWriter();
@@ -63,7 +64,6 @@ namespace Tests
         public static string Music => Environment.GetFolderPath(Environment.SpecialFolder.MyMusic, Environment.SpecialFolderOption.DoNotVerify);
 
         public static bool Alerted(string text) => screen.ToString().Contains(text);
-        public static string Screen => screen.ToString();
 
         public static void Until(Func<bool> condition)
         {
