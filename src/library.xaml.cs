@@ -69,6 +69,9 @@ namespace Snow_Music_Player
         }
         void Handle_ItemSelected(object sender, Xamarin.Forms.SelectedItemChangedEventArgs e)
         {
+            // ItemSelected also fires with null when the selection is cleared.
+            if (e.SelectedItem == null)
+                return;
             // Current playback is stopped before the player page opens with the chosen song.
             CrossMediaManager.Current.Stop();
             // This marks playback as started from the library rather than from the playlist.
@@ -83,9 +86,9 @@ namespace Snow_Music_Player
             // Empty or whitespace text restores the full list; otherwise the title match is
             // case-sensitive, so "love" does not match "Love".
             if (string.IsNullOrWhiteSpace(e.NewTextValue))
-                gridView2.ItemsSource = librarymusics;
+                gridView2.ItemsSource = MainPage.librarymusics1;
             else
-                gridView2.ItemsSource = librarymusics.Where(i => i.Title.Contains(e.NewTextValue));
+                gridView2.ItemsSource = MainPage.librarymusics1.Where(i => i.Title.Contains(e.NewTextValue));
             gridView2.EndRefresh();
         }
         public async  void OnTapGestureRecognizerTapped1(object sender, EventArgs args)

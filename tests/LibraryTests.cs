@@ -62,6 +62,10 @@ namespace Tests
             Assert.Equal(new[] { "Gamma" }, Titles(page));
             bar.Text = "";
             Assert.Equal(new[] { "Alpha", "Beta", "Gamma" }, Titles(page));
+
+            page = Phone.Open(app, "Library Songs");
+            Phone.Find<SearchBar>(page, "sth1").Text = "mm";
+            Assert.Equal(new[] { "Gamma" }, Titles(page));
         }
 
         [Fact]
