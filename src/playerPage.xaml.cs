@@ -42,6 +42,8 @@ namespace Snow_Music_Player
         public playerPage(string url, string title, string imageUrl)
         {
             InitializeComponent();
+            CrossMediaManager.Current.PlayingChanged -= playerPage1.playingChanged;
+            CrossMediaManager.Current.MediaFinished -= playerPage1.mediaFinished;
             try
             {
                 // Shows the pause icon because playback starts in this constructor.
@@ -90,7 +92,7 @@ namespace Snow_Music_Player
                 CrossMediaManager.Current.MediaNotificationManager.StartNotification(file);
                 CrossMediaManager.Current.MediaNotificationManager.UpdateNotifications(file, MediaPlayerStatus.Playing);
 
-                CrossMediaManager.Current.PlayingChanged += (sender, e) =>
+                CrossMediaManager.Current.PlayingChanged += playerPage1.playingChanged = (sender, e) =>
                 {
                     // Exceptions in a playback update are swallowed, so a single failed update
                     // leaves the screen as it was.
@@ -170,16 +172,19 @@ namespace Snow_Music_Player
             if (status == PermissionStatus.Granted)
             {
                 DependencyService.Get<Idownloads>().DownloadSongs(downloadUrl, downloadTitle);
+                await DisplayAlert("", "Downloading..", "OK");
             }
             else if (status != PermissionStatus.Unknown)
             {
                 await DisplayAlert("Permission Denied", "Can not continue, try again.", "OK");
             }
-            await DisplayAlert("", "Downloading..", "OK");
         }
         void StopClicked(object sender, EventArgs e)
         {
             CrossMediaManager.Current.Stop();
+            // The next tap starts playback again, so the icon shows play and that tap shows pause.
+            count = 2;
+            btn1.Image = "TabIcons/play22.png";
         }
 
     }

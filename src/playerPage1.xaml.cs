@@ -18,10 +18,16 @@ namespace Snow_Music_Player
         bool istouchDown;
         double cval;
         int count=1;
+        // The handlers the last player page put on the shared player. The next player page takes
+        // them off, so a closed page neither follows playback nor moves on through its playlist.
+        internal static EventHandler<PlayingChangedEventArgs> playingChanged;
+        internal static EventHandler<MediaFinishedEventArgs> mediaFinished;
 
         public playerPage1 (string url, string title, byte[] imageUrl, string artPathE)
 		{
 			InitializeComponent ();
+            CrossMediaManager.Current.PlayingChanged -= playingChanged;
+            CrossMediaManager.Current.MediaFinished -= mediaFinished;
            
             try
             {
@@ -64,7 +70,7 @@ namespace Snow_Music_Player
                     // The track-finished handler and both button handlers capture and change the
                     // same j, so finishing a track and pressing previous or next all move one
                     // shared position.
-                    CrossMediaManager.Current.MediaFinished += (object sender, MediaFinishedEventArgs args) => {
+                    CrossMediaManager.Current.MediaFinished += mediaFinished = (object sender, MediaFinishedEventArgs args) => {
                         
                         j++;
                         // Going past the end wraps back to the first entry. For example, with 4
@@ -172,7 +178,7 @@ namespace Snow_Music_Player
 
                 try
                 {
-                    CrossMediaManager.Current.PlayingChanged += (object sender, PlayingChangedEventArgs e) =>
+                    CrossMediaManager.Current.PlayingChanged += playingChanged = (object sender, PlayingChangedEventArgs e) =>
                     {
                         try
                         {

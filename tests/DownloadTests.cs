@@ -38,11 +38,11 @@ namespace Tests
 
             CrossPermissions.Current.UserAllows = false;
             Phone.Tap(icon);
-            Phone.Until(() => Phone.Alerted("Downloading.."));
-            Assert.True(Phone.Alerted("Permission Denied"));
+            Phone.Until(() => Phone.Alerted("Permission Denied"));
 
             CrossPermissions.Current.UserAllows = true;
             Phone.Tap(icon);
+            Phone.Until(() => Phone.Alerted("Downloading.."));
             var stream = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "track.mp3"));
             Phone.Until(() => File.Exists(saved) && new FileInfo(saved).Length == stream.Length);
             Assert.Equal(stream, File.ReadAllBytes(saved));

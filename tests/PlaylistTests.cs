@@ -79,6 +79,14 @@ namespace Tests
             Assert.Equal("Gamma", Playing);
             CrossMediaManager.Current.ReportFinished();
             Assert.Equal("Alpha", Playing);
+
+            // A song played later on its own neither moves the closed playlist nor updates its page.
+            app.MainPage.Navigation.PopModalAsync();
+            Phone.Find<ListView>(Phone.Open(app, "Library Songs"), "gridView2").SelectedItem = MainPage.librarymusics1[2];
+            CrossMediaManager.Current.ReportProgress(System.TimeSpan.Zero, System.TimeSpan.FromSeconds(185));
+            CrossMediaManager.Current.ReportFinished();
+            Assert.Equal("Gamma", Playing);
+            Assert.Null(Phone.Find<Label>(player, "Duration").Text);
         }
 
         [Fact]

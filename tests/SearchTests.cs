@@ -64,6 +64,12 @@ namespace Tests
             Assert.Same(media.File, media.MediaNotificationManager.File);
             Assert.Equal(MediaPlayerStatus.Playing, media.MediaNotificationManager.Status);
             Assert.Equal(track.thumbnail11, media.File.Metadata.DisplayIconUri);
+
+            // Once another result plays, the closed player no longer follows progress.
+            app.MainPage.Navigation.PopModalAsync();
+            PlayFirstResult(app, out _);
+            media.ReportProgress(TimeSpan.Zero, TimeSpan.FromSeconds(185));
+            Assert.Null(Phone.Find<Label>(player, "Duration").Text);
         }
 
         [Fact]
