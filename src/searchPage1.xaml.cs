@@ -25,6 +25,9 @@ namespace Snow_Music_Player
 
         private async void Handle_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
+            // ItemSelected also fires with null when the selection is cleared.
+            if (e.SelectedItem == null)
+                return;
             try
             {
 
@@ -32,8 +35,8 @@ namespace Snow_Music_Player
                 // not coming from a playlist.
                 CrossMediaManager.Current.Stop();
                 playlist.isFromPlaylist = false;
-                // Null if the selection is cleared or the item is another type. The next line then
-                // throws, and the alert below is shown.
+                // Null if the item is another type. The next line then throws, and the alert below
+                // is shown.
                 MyPlayer myVideo = e.SelectedItem as MyPlayer;
                 circImage22.IsVisible = true;
                 circImage22.Source = myVideo.thumbnail11;
@@ -142,7 +145,7 @@ namespace Snow_Music_Player
             try
             {
                 var url = VideoApi + "/youtube/v3/search?part=snippet&maxResults={0}&q={1}&key=YOUR_YOUTUBE_API_KEY&pageToken=";
-                url = string.Format(url, count, query);
+                url = string.Format(url, count, Uri.EscapeDataString(query));
                 using (HttpClient client = new HttpClient())
                 {
                     var t = client.GetStringAsync(url).ConfigureAwait(false);
@@ -185,13 +188,14 @@ namespace Snow_Music_Player
         {
             try
             {
-                HttpClient httpClient = new HttpClient();
+                using (HttpClient httpClient = new HttpClient())
+                {
+                    var user = url;
 
-                var user = url;
+                    var response = await httpClient.GetAsync(user);
 
-                var response = await httpClient.GetAsync(user);
-
-                return await response.Content.ReadAsStringAsync();
+                    return await response.Content.ReadAsStringAsync();
+                }
             }
             catch (Exception ex)
             {
@@ -211,7 +215,7 @@ namespace Snow_Music_Player
             {
                 // At most 20 tracks come back per search.
                 var url = TracksApi + "/tracks.json?q={0}&client_id=YOUR_SOUNDCLOUD_CLIENT_ID&limit=20";
-                url = string.Format(url, textSearch.Text);
+                url = string.Format(url, Uri.EscapeDataString(textSearch.Text));
                 // Returns null on any request failure, so deserializing then throws and control
                 // goes to the catch below.
                 var z11 = await GetUserPlayList(url);
@@ -238,6 +242,9 @@ namespace Snow_Music_Player
             catch (Exception ex)
             {
                 ex.Message.ToString();
+                pbar1.IsRunning = false;
+                pbar111.IsVisible = false;
+                await DisplayAlert("Error", "Try again", "OK");
             }
         }
     }

@@ -49,6 +49,11 @@ namespace Tests
             Assert.Equal(new[] { "Snow Waltz", "Let It Snow Tonight", "Snowfall Drive" }, tracks.Select(t => t.Title1));
             Assert.Equal("https://example.com/artwork/snow-waltz.jpg", tracks[0].thumbnail11);
             Assert.Equal("TabIcons/mp3D.png", tracks[1].thumbnail11);
+
+            Environment.SetEnvironmentVariable("TRACKS_API", "http://127.0.0.1:1");
+            Search(page, "snow");
+            Phone.Until(() => Phone.Alerted("Try again"));
+            Assert.False(Phone.Find<Label>(page, "pbar111").IsVisible);
         }
 
         [Fact]
