@@ -8,8 +8,8 @@ namespace Snow_Music_Player
     [Preserve(AllMembers = true)]
     public class DownloadCategory
     {
-        public string Link11 { get; set; }
-        public string Title11 { get; set; }
+        public string Link { get; set; }
+        public string Title { get; set; }
         public string createD { get; set; }
     }
 }

@@ -6,7 +6,7 @@ namespace Snow_Music_Player
     public class MyPlayer
     {
 
-        public string Link1 { get; set; }
+        public string Link { get; set; }
         public string Title1 { get; set; }
         public string publishedBy { get; set; }
 

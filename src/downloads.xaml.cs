@@ -76,7 +76,7 @@ namespace Snow_Music_Player
             playlist.isFromPlaylist = false;
             downloadedsongs selectedVideo = e.SelectedItem as downloadedsongs;
             // Downloaded songs have no artwork here, so the player gets a null image.
-            Navigation.PushModalAsync(new playerPage1(selectedVideo.path1, selectedVideo.Title, image, null));
+            Navigation.PushModalAsync(new playerPage1(selectedVideo.path, selectedVideo.Title, image, null));
 
         }
 

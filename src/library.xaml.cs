@@ -100,19 +100,19 @@ namespace Snow_Music_Player
             // with no duplicate check.
             MainPage.playList.Add(new playListsongs
             {
-                Id111 = selectedItem.Id,
+                Id = selectedItem.Id,
                 thumbnail11 = selectedItem.thumbnail,
                 Title111 = selectedItem.Title,
-                path111 = selectedItem.path,
-                artpath111 = selectedItem.artPath
+                path = selectedItem.path,
+                artPath = selectedItem.artPath
             });
             playList.Add(new playListsongs
             {
-                Id111 = selectedItem.Id,
+                Id = selectedItem.Id,
                 thumbnail11 = selectedItem.thumbnail,
                 Title111 = selectedItem.Title,
-                path111 = selectedItem.path,
-                artpath111 = selectedItem.artPath
+                path = selectedItem.path,
+                artPath = selectedItem.artPath
             });
             await DisplayAlert("", "Added to My Playlist", "OK");
         }

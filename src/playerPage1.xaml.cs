@@ -65,7 +65,7 @@ namespace Snow_Music_Player
                     // The current track is stopped before the selected one starts, so only one
                     // source is playing.
                     CrossMediaManager.Current.Stop();
-                    CrossMediaManager.Current.Play(library.playList[j].path111);
+                    CrossMediaManager.Current.Play(library.playList[j].path);
 
                     // The track-finished handler and both button handlers capture and change the
                     // same j, so finishing a track and pressing previous or next all move one
@@ -81,7 +81,7 @@ namespace Snow_Music_Player
                         }
 
                         CrossMediaManager.Current.Stop();
-                        CrossMediaManager.Current.Play(library.playList[j].path111);
+                        CrossMediaManager.Current.Play(library.playList[j].path);
 
                         circImage.Source = ImageSource.FromStream(() => { return new MemoryStream(library.playList[j].thumbnail11); });
                     };
@@ -98,7 +98,7 @@ namespace Snow_Music_Player
                         }
 
                         circImage.Source = ImageSource.FromStream(() => { return new MemoryStream(library.playList[j].thumbnail11); });
-                        CrossMediaManager.Current.Play(library.playList[j].path111);
+                        CrossMediaManager.Current.Play(library.playList[j].path);
                     };
 
                     btn3.Clicked += (object sender, EventArgs e) =>
@@ -113,7 +113,7 @@ namespace Snow_Music_Player
                         }
 
                         circImage.Source = ImageSource.FromStream(() => { return new MemoryStream(library.playList[j].thumbnail11); });
-                        CrossMediaManager.Current.Play(library.playList[j].path111);
+                        CrossMediaManager.Current.Play(library.playList[j].path);
                     };
                 }
                 else

@@ -67,7 +67,7 @@ namespace Snow_Music_Player
             var item = e.SelectedItem as playListsongs;
             var index = (gridView2.ItemsSource as ObservableCollection<playListsongs>).IndexOf(e.SelectedItem as playListsongs);
             // The row index is appended to the title, so "Song" at row 2 is passed as "Song2".
-            Navigation.PushModalAsync(new playerPage1(item.path111, item.Title111 + index.ToString(),item.thumbnail11,item.artpath111));
+            Navigation.PushModalAsync(new playerPage1(item.path, item.Title111 + index.ToString(),item.thumbnail11,item.artPath));
         }
 
 
@@ -79,12 +79,12 @@ namespace Snow_Music_Player
     }
     public class playListsongs
     {
-        public String Id111 { get; set; }
-        public String Artist111 { get; set; }
+        public String Id { get; set; }
+        public String Artist { get; set; }
         public byte[] thumbnail11 { get; set; }
         public String Title111 { get; set; }
-        public String path111 { get; set; }
-        public String artpath111 { get; set; }
+        public String path { get; set; }
+        public String artPath { get; set; }
 
     }
 }

@@ -40,7 +40,7 @@ namespace Snow_Music_Player
                 MyPlayer myVideo = e.SelectedItem as MyPlayer;
                 circImage22.IsVisible = true;
                 circImage22.Source = myVideo.thumbnail11;
-                await Navigation.PushModalAsync(new playerPage(myVideo.Link1, myVideo.Title1, myVideo.thumbnail11));
+                await Navigation.PushModalAsync(new playerPage(myVideo.Link, myVideo.Title1, myVideo.thumbnail11));
             }
             catch (Exception ed)
             {
@@ -56,9 +56,9 @@ namespace Snow_Music_Player
                 playlist.isFromPlaylist = false;
                 spotifyMusics myVideo = e.SelectedItem as spotifyMusics;
                 circImage22.IsVisible = true;
-                circImage22.Source = myVideo.createD2;
+                circImage22.Source = myVideo.thumbnail;
                 // Same flow for spotifyMusics items, but the modal push is not animated.
-                await Navigation.PushModalAsync(new playerPage(myVideo.Link112, myVideo.Title112, myVideo.createD2), false);
+                await Navigation.PushModalAsync(new playerPage(myVideo.Link, myVideo.Title, myVideo.thumbnail), false);
             }
             catch (Exception ed)
             {
@@ -231,7 +231,7 @@ namespace Snow_Music_Player
                     }
                     // The player streams from the track URI with "/stream" and a client id
                     // appended. The genre is stored as the publisher.
-                    this.Surname.Add(new MyPlayer { Link1 = az11111.uri + "/stream?client_id=YOUR_SOUNDCLOUD_STREAM_CLIENT_ID", Title1 = az11111.title, publishedBy = az11111.genre, thumbnail11 = az11111.artwork_url });
+                    this.Surname.Add(new MyPlayer { Link = az11111.uri + "/stream?client_id=YOUR_SOUNDCLOUD_STREAM_CLIENT_ID", Title1 = az11111.title, publishedBy = az11111.genre, thumbnail11 = az11111.artwork_url });
                 }
                 // Surname was cleared in the tap handler and refilled above. Assigning it here
                 // reattaches the list after its source was set to null.

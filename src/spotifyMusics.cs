@@ -5,10 +5,10 @@ namespace Snow_Music_Player
     /// </summary>
     public class spotifyMusics
     {
-        public string Link112 { get; set; }
+        public string Link { get; set; }
 
-        public string Title112 { get; set; }
-        public string createD2 { get; set; }
+        public string Title { get; set; }
+        public string thumbnail { get; set; }
 
     }
 }

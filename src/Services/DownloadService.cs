@@ -23,7 +23,7 @@ namespace Snow_Music_Player.Services
             {
                 foreach (var path in Directory.GetFiles(Folder, "*.mp3").OrderBy(p => p))
                 {
-                    songs.Add(new downloadedsongs { Title = Path.GetFileNameWithoutExtension(path), path1 = path });
+                    songs.Add(new downloadedsongs { Title = Path.GetFileNameWithoutExtension(path), path = path });
                 }
             }
             return songs;
@@ -32,7 +32,7 @@ namespace Snow_Music_Player.Services
         /// <summary>
         /// Fetches the song in the background, as the phone's download manager would.
         /// </summary>
-        public void DownloadSongs(string url, string title11)
+        public void DownloadSongs(string url, string title)
         {
             Task.Run(async () =>
             {
@@ -40,7 +40,7 @@ namespace Snow_Music_Player.Services
                 {
                     var song = await client.GetByteArrayAsync(url);
                     Directory.CreateDirectory(Folder);
-                    File.WriteAllBytes(Path.Combine(Folder, title11 + ".mp3"), song);
+                    File.WriteAllBytes(Path.Combine(Folder, title + ".mp3"), song);
                 }
             });
         }

@@ -5,7 +5,7 @@ namespace Snow_Music_Player.Services
         /// <summary>
         /// Implemented per platform, taking the notification's icon URL and a title.
         /// </summary>
-        void setIcon(string iconUrl, string title11);
+        void setIcon(string iconUrl, string title);
 
     }
 }

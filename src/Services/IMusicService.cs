@@ -8,8 +8,8 @@ namespace Snow_Music_Player.Services
         /// <summary>
         /// Both artwork lookups take a long identifier, not a string path.
         /// </summary>
-        byte[] GetImageBytes(long path);
-        string arturi (long path);
+        byte[] GetImageBytes(long albumId);
+        string arturi (long albumId);
     }
  
 

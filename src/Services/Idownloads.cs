@@ -8,6 +8,6 @@ namespace Snow_Music_Player.Services
         /// <summary>
         /// Returns void, so callers get no result or completion signal from this call.
         /// </summary>
-        void DownloadSongs(string url, string title11);
+        void DownloadSongs(string url, string title);
     }
 }

@@ -47,15 +47,15 @@ namespace Snow_Music_Player.Services
             return songs;
         }
 
-        public byte[] GetImageBytes(long path)
+        public byte[] GetImageBytes(long albumId)
         {
-            return Read(arturi(path));
+            return Read(arturi(albumId));
         }
 
-        public string arturi(long path)
+        public string arturi(long albumId)
         {
             var albums = Albums();
-            return path >= 0 && path < albums.Length ? Cover(albums[path]) : null;
+            return albumId >= 0 && albumId < albums.Length ? Cover(albums[albumId]) : null;
         }
 
         static string Cover(string folder)
