@@ -14,8 +14,8 @@ namespace Snow_Music_Player
         /// Static lists are shared by every page and live for the whole process; a new MainPage
         /// keeps them.
         /// </summary>
-        public static ObservableCollection<downloadedsongs> librarymusics = new ObservableCollection<downloadedsongs> { };
-        public static ObservableCollection<LibrarySongs> librarymusics1 = new ObservableCollection<LibrarySongs> { };
+        public static ObservableCollection<downloadedsongs> downloadedSongs = new ObservableCollection<downloadedsongs> { };
+        public static ObservableCollection<LibrarySongs> librarySongs = new ObservableCollection<LibrarySongs> { };
         public static ObservableCollection<playListsongs> playList = new ObservableCollection<playListsongs> { };
         public MainPage()
         {

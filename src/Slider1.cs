@@ -17,8 +17,8 @@ namespace Snow_Music_Player
         {
             // The caller's sender and args are dropped in favour of this slider and
             // EventArgs.Empty.
-            TouchDownEvent = (e, i) => TouchDown?.Invoke(this,EventArgs.Empty);
-            TouchUpEvent = (e, i) => TouchUp?.Invoke(this, EventArgs.Empty);
+            TouchDownEvent = (sender, args) => TouchDown?.Invoke(this,EventArgs.Empty);
+            TouchUpEvent = (sender, args) => TouchUp?.Invoke(this, EventArgs.Empty);
         
         }
     }

@@ -34,11 +34,11 @@ namespace Snow_Music_Player
 
             }
             // Starts empty, so a refusal also clears the shown list.
-            ObservableCollection<downloadedsongs> librarymusics = new ObservableCollection<downloadedsongs>();
+            ObservableCollection<downloadedsongs> songs = new ObservableCollection<downloadedsongs>();
 
             if (status == PermissionStatus.Granted)
             {
-                librarymusics = DependencyService.Get<Idownloads>().getdownloads();
+                songs = DependencyService.Get<Idownloads>().getdownloads();
 
 
             }
@@ -47,8 +47,8 @@ namespace Snow_Music_Player
                 await DisplayAlert("Permission Denied", "Can not continue, try again.", "OK");
 
             }
-            MainPage.librarymusics = librarymusics;
-            gridView2.ItemsSource = librarymusics;
+            MainPage.downloadedSongs = songs;
+            gridView2.ItemsSource = songs;
         }
         public downloads()
 		{
@@ -58,11 +58,11 @@ namespace Snow_Music_Player
         protected override void OnAppearing()
         {
             backImage.Source = (FileImageSource)"TabIcons/back33.png";
-            // MainPage.librarymusics must not be null here; when it is empty, the current list is
+            // MainPage.downloadedSongs must not be null here; when it is empty, the current list is
             // kept.
-            if (MainPage.librarymusics.Count!=0)
+            if (MainPage.downloadedSongs.Count!=0)
             {
-                gridView2.ItemsSource = MainPage.librarymusics;
+                gridView2.ItemsSource = MainPage.downloadedSongs;
             }
             base.OnAppearing();
         }
@@ -74,9 +74,9 @@ namespace Snow_Music_Player
             CrossMediaManager.Current.Stop();
             byte[] image = null;
             playlist.isFromPlaylist = false;
-            downloadedsongs selectedVideo = e.SelectedItem as downloadedsongs;
+            downloadedsongs song = e.SelectedItem as downloadedsongs;
             // Downloaded songs have no artwork here, so the player gets a null image.
-            Navigation.PushModalAsync(new playerPage1(selectedVideo.path, selectedVideo.Title, image, null));
+            Navigation.PushModalAsync(new playerPage1(song.path, song.Title, image, null));
 
         }
 

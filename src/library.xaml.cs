@@ -12,7 +12,7 @@ namespace Snow_Music_Player
 {
     public partial class library : ContentPage
     {
-        ObservableCollection<LibrarySongs> librarymusics = new ObservableCollection<LibrarySongs>();
+        ObservableCollection<LibrarySongs> songs = new ObservableCollection<LibrarySongs>();
         public static ObservableCollection<playListsongs> playList = new ObservableCollection<playListsongs>();
         public library()
         {
@@ -44,7 +44,7 @@ namespace Snow_Music_Player
 
             if (status == PermissionStatus.Granted)
             {
-                librarymusics = DependencyService.Get<IMusicService>().getmusics();
+                songs = DependencyService.Get<IMusicService>().getmusics();
             }
             else if (status != PermissionStatus.Unknown)
             {
@@ -54,16 +54,16 @@ namespace Snow_Music_Player
             sth1.IsVisible = true;
             // The list is shared through MainPage so OnAppearing can restore it when the page is
             // shown again.
-            MainPage.librarymusics1 =librarymusics;
-            gridView2.ItemsSource = MainPage.librarymusics1;
+            MainPage.librarySongs =songs;
+            gridView2.ItemsSource = MainPage.librarySongs;
         }
         protected override void OnAppearing()
         {
             backImage.Source = "TabIcons/back33.png";
             // An empty shared list leaves the current item source untouched.
-            if (MainPage.librarymusics1.Count != 0)
+            if (MainPage.librarySongs.Count != 0)
             {
-                gridView2.ItemsSource = MainPage.librarymusics1;
+                gridView2.ItemsSource = MainPage.librarySongs;
             }
             base.OnAppearing();
         }
@@ -76,8 +76,8 @@ namespace Snow_Music_Player
             CrossMediaManager.Current.Stop();
             // This marks playback as started from the library rather than from the playlist.
             playlist.isFromPlaylist = false;
-            var detailsmusic = e.SelectedItem as LibrarySongs;
-            Navigation.PushModalAsync(new playerPage1(detailsmusic.path, detailsmusic.Title, detailsmusic.thumbnail,detailsmusic.artPath));
+            var song = e.SelectedItem as LibrarySongs;
+            Navigation.PushModalAsync(new playerPage1(song.path, song.Title, song.thumbnail,song.artPath));
         }
 
         void Handle_TextChanged(object sender, Xamarin.Forms.TextChangedEventArgs e)
@@ -86,9 +86,9 @@ namespace Snow_Music_Player
             // Empty or whitespace text restores the full list; otherwise the title match is
             // case-sensitive, so "love" does not match "Love".
             if (string.IsNullOrWhiteSpace(e.NewTextValue))
-                gridView2.ItemsSource = MainPage.librarymusics1;
+                gridView2.ItemsSource = MainPage.librarySongs;
             else
-                gridView2.ItemsSource = MainPage.librarymusics1.Where(i => i.Title.Contains(e.NewTextValue));
+                gridView2.ItemsSource = MainPage.librarySongs.Where(i => i.Title.Contains(e.NewTextValue));
             gridView2.EndRefresh();
         }
         public async  void OnTapGestureRecognizerTapped1(object sender, EventArgs args)

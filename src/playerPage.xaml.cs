@@ -15,13 +15,13 @@ namespace Snow_Music_Player
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class playerPage : ContentPage
     {
-        double cval;
+        double sliderValue;
         bool istouchDown = false;
         string downloadUrl;
         string downloadTitle;
         void Handle_ValueChanged(object sender, Xamarin.Forms.ValueChangedEventArgs e)
         {
-            cval = e.NewValue;
+            sliderValue = e.NewValue;
         }
 
         void Handle_TouchDown(object sender, EventArgs e)
@@ -31,9 +31,9 @@ namespace Snow_Music_Player
 
         void Handle_TouchUp(object sender, EventArgs e)
         {
-            // Seeks to the slider's last value. The slider range is set in seconds, so cval is
-            // treated as seconds here.
-            CrossMediaManager.Current.Seek(TimeSpan.FromSeconds(cval));
+            // Seeks to the slider's last value. The slider range is set in seconds, so
+            // sliderValue is treated as seconds here.
+            CrossMediaManager.Current.Seek(TimeSpan.FromSeconds(sliderValue));
             istouchDown = false;
         }
 

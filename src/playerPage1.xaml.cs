@@ -16,14 +16,14 @@ namespace Snow_Music_Player
     {
         Random rand = new Random();
         bool istouchDown;
-        double cval;
+        double sliderValue;
         int count=1;
         // The handlers the last player page put on the shared player. The next player page takes
         // them off, so a closed page neither follows playback nor moves on through its playlist.
         internal static EventHandler<PlayingChangedEventArgs> playingChanged;
         internal static EventHandler<MediaFinishedEventArgs> mediaFinished;
 
-        public playerPage1 (string url, string title, byte[] imageUrl, string artPathE)
+        public playerPage1 (string url, string title, byte[] image, string artPath)
 		{
 			InitializeComponent ();
             CrossMediaManager.Current.PlayingChanged -= playingChanged;
@@ -121,18 +121,18 @@ namespace Snow_Music_Player
                     btn2.IsVisible = false;
                     btn3.IsVisible = false;
 
-                    if (imageUrl == null)
+                    if (image == null)
                     {
                         circImage.Source = "TabIcons/defImage.png";
                     }
                     else
                     {
-                        circImage.Source = ImageSource.FromStream(() => { return new MemoryStream(imageUrl); });
+                        circImage.Source = ImageSource.FromStream(() => { return new MemoryStream(image); });
                     }
 
-                    // When artPathE is null, the notification falls back to the default image
+                    // When artPath is null, the notification falls back to the default image
                     // instead.
-                    if (artPathE != null)
+                    if (artPath != null)
                     {
                         var file = new MediaFile
                         {
@@ -142,7 +142,7 @@ namespace Snow_Music_Player
                             Metadata = new MediaFileMetadata()
                             {
                                 Title = title,
-                                DisplayIconUri = artPathE
+                                DisplayIconUri = artPath
                             }
                         };
                         CrossMediaManager.Current.Stop();
@@ -229,14 +229,14 @@ namespace Snow_Music_Player
         {
             // The seek goes to the last value the slider reported while it was dragged. The flag
             // is cleared after the seek.
-            CrossMediaManager.Current.Seek(System.TimeSpan.FromSeconds(cval));
+            CrossMediaManager.Current.Seek(System.TimeSpan.FromSeconds(sliderValue));
             istouchDown = false;
         }
 
         private void Handle_ValueChanged(object sender, ValueChangedEventArgs e)
         {
             // The latest slider value is stored here and only applied when the touch ends.
-            cval = e.NewValue;
+            sliderValue = e.NewValue;
         }
 
         private void PlayClicked(object sender, EventArgs e)

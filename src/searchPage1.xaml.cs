@@ -18,8 +18,8 @@ namespace Snow_Music_Player
         public ObservableCollection<LibrarySongs> libraryMusics = new ObservableCollection<LibrarySongs>();
         public ObservableCollection<MyVideo> youtubeVideos = new ObservableCollection<MyVideo>();
         List<Category> youtubeLinks = new List<Category>();
-        ObservableCollection<MyPlayer> youtubeLinks1 = new ObservableCollection<MyPlayer>();
-        ObservableCollection<spotifyMusics> youtubeLinks1e = new ObservableCollection<spotifyMusics>();
+        ObservableCollection<MyPlayer> tracks = new ObservableCollection<MyPlayer>();
+        ObservableCollection<spotifyMusics> spotifyTracks = new ObservableCollection<spotifyMusics>();
         public ObservableCollection<MyVideo> yFirst10 = new ObservableCollection<MyVideo>();
         public ObservableCollection<MyVideo> ySecond10 = new ObservableCollection<MyVideo>();
 
@@ -37,10 +37,10 @@ namespace Snow_Music_Player
                 playlist.isFromPlaylist = false;
                 // Null if the item is another type. The next line then throws, and the alert below
                 // is shown.
-                MyPlayer myVideo = e.SelectedItem as MyPlayer;
+                MyPlayer track = e.SelectedItem as MyPlayer;
                 circImage22.IsVisible = true;
-                circImage22.Source = myVideo.thumbnail11;
-                await Navigation.PushModalAsync(new playerPage(myVideo.Link, myVideo.Title1, myVideo.thumbnail11));
+                circImage22.Source = track.thumbnail11;
+                await Navigation.PushModalAsync(new playerPage(track.Link, track.Title1, track.thumbnail11));
             }
             catch (Exception ed)
             {
@@ -54,11 +54,11 @@ namespace Snow_Music_Player
             {
                 CrossMediaManager.Current.Stop();
                 playlist.isFromPlaylist = false;
-                spotifyMusics myVideo = e.SelectedItem as spotifyMusics;
+                spotifyMusics track = e.SelectedItem as spotifyMusics;
                 circImage22.IsVisible = true;
-                circImage22.Source = myVideo.thumbnail;
+                circImage22.Source = track.thumbnail;
                 // Same flow for spotifyMusics items, but the modal push is not animated.
-                await Navigation.PushModalAsync(new playerPage(myVideo.Link, myVideo.Title, myVideo.thumbnail), false);
+                await Navigation.PushModalAsync(new playerPage(track.Link, track.Title, track.thumbnail), false);
             }
             catch (Exception ed)
             {
@@ -67,30 +67,30 @@ namespace Snow_Music_Player
             }
         }
         /// <summary>
-        /// Backs youtubeLinks1. The setter raises a change notification under this property's name.
+        /// Backs tracks. The setter raises a change notification under this property's name.
         /// </summary>
-        public ObservableCollection<MyPlayer> Surname
+        public ObservableCollection<MyPlayer> Tracks
         {
             get
             {
-                return youtubeLinks1;
+                return tracks;
             }
             set
             {
-                youtubeLinks1 = value;
-                OnPropertyChanged("Surname");
+                tracks = value;
+                OnPropertyChanged("Tracks");
             }
         }
-        public ObservableCollection<spotifyMusics> spColl
+        public ObservableCollection<spotifyMusics> SpotifyTracks
         {
             get
             {
-                return youtubeLinks1e;
+                return spotifyTracks;
             }
             set
             {
-                youtubeLinks1e = value;
-                OnPropertyChanged("spColl");
+                spotifyTracks = value;
+                OnPropertyChanged("SpotifyTracks");
             }
         }
         /// <summary>
@@ -124,7 +124,7 @@ namespace Snow_Music_Player
                 gridView2.IsVisible = false;
                 youtubeVideos.Clear();
                 youtubeLinks.Clear();
-                youtubeLinks1.Clear();
+                tracks.Clear();
                 gridView2.ItemsSource = null;
                 await getVideos();
                 gridView2.IsVisible = true;
@@ -218,24 +218,24 @@ namespace Snow_Music_Player
                 url = string.Format(url, Uri.EscapeDataString(textSearch.Text));
                 // Returns null on any request failure, so deserializing then throws and control
                 // goes to the catch below.
-                var z11 = await GetUserPlayList(url);
-                var wqe = JsonConvert.DeserializeObject<ObservableCollection<SCPlaylistObject>>(z11);
-                for (int trackI = 0; trackI < wqe.Count; trackI++)
+                var json = await GetUserPlayList(url);
+                var results = JsonConvert.DeserializeObject<ObservableCollection<SCPlaylistObject>>(json);
+                for (int trackI = 0; trackI < results.Count; trackI++)
                 {
-                    var az11111 = wqe[trackI];
+                    var track = results[trackI];
                     // Tracks without artwork get a bundled icon so the list cell still shows an
                     // image.
-                    if (az11111.artwork_url == null)
+                    if (track.artwork_url == null)
                     {
-                        az11111.artwork_url = "TabIcons/mp3D.png";
+                        track.artwork_url = "TabIcons/mp3D.png";
                     }
                     // The player streams from the track URI with "/stream" and a client id
                     // appended. The genre is stored as the publisher.
-                    this.Surname.Add(new MyPlayer { Link = az11111.uri + "/stream?client_id=YOUR_SOUNDCLOUD_STREAM_CLIENT_ID", Title1 = az11111.title, publishedBy = az11111.genre, thumbnail11 = az11111.artwork_url });
+                    this.Tracks.Add(new MyPlayer { Link = track.uri + "/stream?client_id=YOUR_SOUNDCLOUD_STREAM_CLIENT_ID", Title1 = track.title, publishedBy = track.genre, thumbnail11 = track.artwork_url });
                 }
-                // Surname was cleared in the tap handler and refilled above. Assigning it here
+                // Tracks was cleared in the tap handler and refilled above. Assigning it here
                 // reattaches the list after its source was set to null.
-                gridView2.ItemsSource = Surname;
+                gridView2.ItemsSource = Tracks;
                 pbar1.IsRunning = false;
                 pbar111.IsVisible = false;
             }

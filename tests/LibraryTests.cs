@@ -73,7 +73,7 @@ namespace Tests
         {
             var app = Phone.Start();
             var page = LibraryWithSongs(app);
-            Phone.Find<ListView>(page, "gridView2").SelectedItem = MainPage.librarymusics1[1];
+            Phone.Find<ListView>(page, "gridView2").SelectedItem = MainPage.librarySongs[1];
 
             var player = (playerPage1)Phone.Modal(app);
             var file = CrossMediaManager.Current.File;

@@ -32,8 +32,8 @@ namespace Tests
             Environment.SetEnvironmentVariable("VIDEO_API", Api.Address);
             screen.GetStringBuilder().Clear();
             Console.SetOut(TextWriter.Synchronized(screen));
-            MainPage.librarymusics = new ObservableCollection<downloadedsongs>();
-            MainPage.librarymusics1 = new ObservableCollection<LibrarySongs>();
+            MainPage.downloadedSongs = new ObservableCollection<downloadedsongs>();
+            MainPage.librarySongs = new ObservableCollection<LibrarySongs>();
             MainPage.playList = new ObservableCollection<playListsongs>();
             library.playList = new ObservableCollection<playListsongs>();
             var app = new App();

@@ -82,7 +82,7 @@ namespace Tests
 
             // A song played later on its own neither moves the closed playlist nor updates its page.
             app.MainPage.Navigation.PopModalAsync();
-            Phone.Find<ListView>(Phone.Open(app, "Library Songs"), "gridView2").SelectedItem = MainPage.librarymusics1[2];
+            Phone.Find<ListView>(Phone.Open(app, "Library Songs"), "gridView2").SelectedItem = MainPage.librarySongs[2];
             CrossMediaManager.Current.ReportProgress(System.TimeSpan.Zero, System.TimeSpan.FromSeconds(185));
             CrossMediaManager.Current.ReportFinished();
             Assert.Equal("Gamma", Playing);
@@ -94,7 +94,7 @@ namespace Tests
         {
             var app = Phone.Start();
             var library = LibraryTests.LibraryWithSongs(app);
-            Phone.Find<ListView>(library, "gridView2").SelectedItem = MainPage.librarymusics1[0];
+            Phone.Find<ListView>(library, "gridView2").SelectedItem = MainPage.librarySongs[0];
             SearchTests.PlayerControls((playerPage1)Phone.Modal(app));
         }
     }
