@@ -57,7 +57,7 @@ namespace Snow_Music_Player
 		}
         protected override void OnAppearing()
         {
-            backImage.Source = (FileImageSource)"TabIcons/back33.png";
+            backImage.Source = "TabIcons/back33.png";
             // MainPage.downloadedSongs must not be null here; when it is empty, the current list is
             // kept.
             if (MainPage.downloadedSongs.Count!=0)
@@ -72,11 +72,10 @@ namespace Snow_Music_Player
             if (e.SelectedItem == null)
                 return;
             CrossMediaManager.Current.Stop();
-            byte[] image = null;
             playlist.isFromPlaylist = false;
             downloadedsongs song = e.SelectedItem as downloadedsongs;
             // Downloaded songs have no artwork here, so the player gets a null image.
-            Navigation.PushModalAsync(new playerPage1(song.path, song.Title, image, null));
+            Navigation.PushModalAsync(new playerPage1(song.path, song.Title, null, null));
 
         }
 

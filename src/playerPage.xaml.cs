@@ -49,10 +49,9 @@ namespace Snow_Music_Player
                 // Shows the pause icon because playback starts in this constructor.
                 btn1.Image = "TabIcons/pause22.png";
                 titleText.Text = title;
-                // Next(1, 6) excludes its upper bound, so no is always 1 to 5 and the default case
-                // is never reached.
-                int no = rand.Next(1, 6);
-                switch (no)
+                // Next(1, 6) excludes its upper bound, so the number is always 1 to 5 and the
+                // default case is never reached.
+                switch (rand.Next(1, 6))
                 {
                     case 1:
                         artWork.Source = "TabIcons/a1.jpg";

@@ -200,18 +200,17 @@ namespace Snow_Music_Player
                             int m = (int)(e.Duration.TotalSeconds / 60.0);
                             Duration.Text = m.ToString() + ":" + s.ToString("00");
                         }
-                        catch(Exception ex)
+                        catch(Exception)
                         {
-                            string s = ex.Message.ToString();
                         }
                     };
                 }
-                catch(Exception ee)
+                catch(Exception)
                 {
                     
                 }
             }
-            catch(Exception ev)
+            catch(Exception)
             {
                 DisplayAlert("", "Try again", "OK");
             }

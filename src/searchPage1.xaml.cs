@@ -42,9 +42,8 @@ namespace Snow_Music_Player
                 circImage22.Source = track.thumbnail11;
                 await Navigation.PushModalAsync(new playerPage(track.Link, track.Title1, track.thumbnail11));
             }
-            catch (Exception ed)
+            catch (Exception)
             {
-                var ed1 = ed;
                 await DisplayAlert("Error", "Currently this audio is not allowed to play", "OK");
             }
         }
@@ -60,9 +59,8 @@ namespace Snow_Music_Player
                 // Same flow for spotifyMusics items, but the modal push is not animated.
                 await Navigation.PushModalAsync(new playerPage(track.Link, track.Title, track.thumbnail), false);
             }
-            catch (Exception ed)
+            catch (Exception)
             {
-                var ed1 = ed;
                 await DisplayAlert("Error", "Currently this audio is not allowed to play", "OK");
             }
         }
@@ -148,9 +146,8 @@ namespace Snow_Music_Player
                 url = string.Format(url, count, Uri.EscapeDataString(query));
                 using (HttpClient client = new HttpClient())
                 {
-                    var t = client.GetStringAsync(url).ConfigureAwait(false);
-                    MyYoutube x = JsonConvert.DeserializeObject<MyYoutube>(await t);
-                    foreach (var item in x.items)
+                    MyYoutube answer = JsonConvert.DeserializeObject<MyYoutube>(await client.GetStringAsync(url).ConfigureAwait(false));
+                    foreach (var item in answer.items)
                     {
                         MyVideo video = new MyVideo();
                         video.VideoId = item.id.videoId;
@@ -167,9 +164,8 @@ namespace Snow_Music_Player
                     return videoCollection;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                ex.Message.ToString();
             }
             return videoCollection;
 
@@ -190,16 +186,13 @@ namespace Snow_Music_Player
             {
                 using (HttpClient httpClient = new HttpClient())
                 {
-                    var user = url;
-
-                    var response = await httpClient.GetAsync(user);
+                    var response = await httpClient.GetAsync(url);
 
                     return await response.Content.ReadAsStringAsync();
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                ex.Message.ToString();
                 return null;
             }
 
@@ -239,9 +232,8 @@ namespace Snow_Music_Player
                 pbar1.IsRunning = false;
                 pbar111.IsVisible = false;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                ex.Message.ToString();
                 pbar1.IsRunning = false;
                 pbar111.IsVisible = false;
                 await DisplayAlert("Error", "Try again", "OK");
