@@ -22,7 +22,7 @@ namespace Snow_Music_Player
         private async void refresh_clicked(object sender, EventArgs e)
         {
             await DisplayAlert("Note","Loading time depends number of musics present in your library","OK");
-            pbar111.IsVisible = true;
+            loadingLabel.IsVisible = true;
             // The short delay lets the "please wait" label render before the permission check and
             // song scan start.
             await Task.Delay(250);
@@ -50,8 +50,8 @@ namespace Snow_Music_Player
             {
                 await DisplayAlert("Permission Denied", "Can not continue, try again.", "OK");
             }
-            pbar111.IsVisible = false;
-            sth1.IsVisible = true;
+            loadingLabel.IsVisible = false;
+            searchBar.IsVisible = true;
             // The list is shared through MainPage so OnAppearing can restore it when the page is
             // shown again.
             MainPage.librarySongs =songs;

@@ -200,7 +200,7 @@ namespace Snow_Music_Player
         public async Task getVideos()
         {
             pbar1.IsRunning = true;
-            pbar111.IsVisible = true;
+            loadingLabel.IsVisible = true;
             // Yields to the UI thread for a moment so the spinner and "Loading..." label can
             // render before the request starts.
             await Task.Delay(250);
@@ -230,12 +230,12 @@ namespace Snow_Music_Player
                 // reattaches the list after its source was set to null.
                 gridView2.ItemsSource = Tracks;
                 pbar1.IsRunning = false;
-                pbar111.IsVisible = false;
+                loadingLabel.IsVisible = false;
             }
             catch (Exception)
             {
                 pbar1.IsRunning = false;
-                pbar111.IsVisible = false;
+                loadingLabel.IsVisible = false;
                 await DisplayAlert("Error", "Try again", "OK");
             }
         }

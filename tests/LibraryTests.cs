@@ -44,7 +44,7 @@ namespace Tests
             CrossPermissions.Current.UserAllows = true;
             page = LibraryWithSongs(app);
             Assert.Equal(new[] { "Alpha", "Beta", "Gamma" }, Titles(page));
-            Assert.True(Phone.Find<SearchBar>(page, "sth1").IsVisible);
+            Assert.True(Phone.Find<SearchBar>(page, "searchBar").IsVisible);
             var list = Phone.Find<ListView>(page, "gridView2");
             Assert.IsType<StreamImageSource>(Phone.Row(list, 0).Children.OfType<Image>().First().Source);
             Assert.Null(Phone.Row(list, 2).Children.OfType<Image>().First().Source);
@@ -57,14 +57,14 @@ namespace Tests
         {
             var app = Phone.Start();
             var page = LibraryWithSongs(app);
-            var bar = Phone.Find<SearchBar>(page, "sth1");
+            var bar = Phone.Find<SearchBar>(page, "searchBar");
             bar.Text = "mm";
             Assert.Equal(new[] { "Gamma" }, Titles(page));
             bar.Text = "";
             Assert.Equal(new[] { "Alpha", "Beta", "Gamma" }, Titles(page));
 
             page = Phone.Open(app, "Library Songs");
-            Phone.Find<SearchBar>(page, "sth1").Text = "mm";
+            Phone.Find<SearchBar>(page, "searchBar").Text = "mm";
             Assert.Equal(new[] { "Gamma" }, Titles(page));
         }
 

@@ -53,7 +53,7 @@ namespace Tests
             Environment.SetEnvironmentVariable("TRACKS_API", "http://127.0.0.1:1");
             Search(page, "snow");
             Phone.Until(() => Phone.Alerted("Try again"));
-            Assert.False(Phone.Find<Label>(page, "pbar111").IsVisible);
+            Assert.False(Phone.Find<Label>(page, "loadingLabel").IsVisible);
         }
 
         [Fact]
